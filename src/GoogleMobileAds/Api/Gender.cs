@@ -1,0 +1,12 @@
+/*
+ * Gender values; Unknown is zero and so the default.
+ */
+namespace GoogleMobileAds.Api
+{
+    public enum Gender
+    {
+        Unknown,
+        Male,
+        Female
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace LordaRel {
+	public class PlayServiceAvailableCheck : CheckBase {
+	
+	
+		protected override void CheckCondition() {
+			TriggerActivation(CxApi.Play.IsAvailable());
+		}
+	}
+}
