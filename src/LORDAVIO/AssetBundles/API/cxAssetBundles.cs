@@ -250,7 +250,7 @@ namespace LORDAVIO.AssetBundles.API {
         }
 
 
-        static string CurrentPlatformString() {
+        internal static string CurrentPlatformString() {
             // Editor and player builds map to the same name, and any other platform gives
             // "unknown".
             switch (Application.platform) {

@@ -1,0 +1,6 @@
+namespace LordaRel.Internal
+{
+    public class CrossPromoEntry
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace LordaRel.Internal
+{
+    public class InSceneAdCube : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,4 @@
+namespace LordaRel.Internal.Windows10 {
+  public interface IInterstittialAd {
+  }
+}
