@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using Admix.AdmixCore;
 using LordaRel;
@@ -17,6 +18,7 @@ public abstract class SceneTest : IDisposable {
     private readonly List<GameObject> made = new List<GameObject>();
     private readonly TextWriter console = Console.Out;
     protected readonly StringWriter output = new StringWriter();
+    protected readonly string folder = Directory.CreateTempSubdirectory().FullName;
 
     protected SceneTest() {
         Console.SetOut(output);
@@ -47,6 +49,19 @@ public abstract class SceneTest : IDisposable {
         Assert.True(done());
     }
 
+    protected string Url(string file, string text) {
+        File.WriteAllText(Path.Combine(folder, file), text);
+        return new Uri(Path.Combine(folder, file)).AbsoluteUri;
+    }
+
+    // A profile whose online settings hold the variables given as "name=value" words, then more.
+    protected BuildProfile Online(string variables, string more = "") {
+        var vars = variables.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(v => v.Split('='))
+            .Select(v => "<variable name=\"" + v[0] + "\" value=\"" + v[1] + "\"/>");
+        var xml = "<settings><variables>" + string.Concat(vars) + "</variables>" + more + "</settings>";
+        return new BuildProfile { name = "main", onlineSettings = true, onlineSettingsURL = Url("settings.xml", xml) };
+    }
+
     protected static BuildProfile Init(BuildProfile profile, IPlayService playService = null) {
         CxApi.Init(profile, playService);
         RunUntil(CxApi.IsInitDone);
@@ -60,5 +75,6 @@ public abstract class SceneTest : IDisposable {
         XRSettings.enabled = XRSettings.isDeviceActive = false;
         Application.version = "1.0";
         Console.SetOut(console);
+        Directory.Delete(folder, true);
     }
 }
