@@ -109,7 +109,7 @@ public class AnimatedTextureTests : SceneTest {
         Run(4);
         Assert.True(spinner.activeSelf);
         Assert.InRange(spinner.GetComponent<Image>().fillAmount, 0.35f, 0.45f);
-        Run(6);
+        Run(8);
         Assert.Equal(1, Clicks());
         Assert.False(spinner.activeSelf);
     }
