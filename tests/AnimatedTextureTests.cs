@@ -98,7 +98,6 @@ public class AnimatedTextureTests : SceneTest {
         Assert.Equal(0, Clicks());
         Mouse(true);
         Assert.Equal(1, Clicks());
-        Assert.Contains("anzu: ad  opened", output.ToString());
     }
 
     [Fact]

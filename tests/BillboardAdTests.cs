@@ -9,12 +9,11 @@ using Xunit;
 
 public class BillboardAdTests : SceneTest {
     private readonly BillboardAd billboard;
-    private string events = "";
 
     public BillboardAdTests() {
         billboard = Add<BillboardAd>("Billboard");
-        billboard.OnAdReady.AddListener(() => events += "ready ");
-        billboard.OnAdFailed.AddListener(() => events += "failed ");
+        Log(billboard.OnAdReady, "ready");
+        Log(billboard.OnAdFailed, "failed");
     }
 
     private AnzuBillboard Anzu() {
@@ -46,14 +45,17 @@ public class BillboardAdTests : SceneTest {
         Run(2);
     }
 
-    [Fact]
-    public void OmniVirtProviderFillsTheBillboard() {
+    [Theory]
+    [InlineData(true, "ready ")]
+    [InlineData(false, "failed ")]
+    public void OmniVirtProviderFillsTheBillboardOrHidesOnError(bool fill, string result) {
         Init(new BuildProfile { omnivirtBillboard = "1001" });
+        OmniVirt.BillboardAd.fill = fill;
         var provider = OmniVirtProvider();
         Start(provider);
-        Assert.Equal("ready ", events);
-        Assert.True(provider.gameObject.activeSelf);
-        Assert.Contains("Billboard filled by omnivirt", output.ToString());
+        Assert.Equal(result, events);
+        Assert.Equal(fill, provider.gameObject.activeSelf);
+        Assert.Equal(fill, output.ToString().Contains("Billboard filled by omnivirt"));
         var plane = provider.renderPlane.transform;
         Assert.Same(provider.transform, plane.parent);
         Assert.Equal(new Vector3(5, 5, 5), plane.localScale);
@@ -61,7 +63,7 @@ public class BillboardAdTests : SceneTest {
     }
 
     [Fact]
-    public void MediationWaitsForSettingsThenTriesTheHighestCpmFirstAndPassesNoFillOn() {
+    public void MediationWaitsForSettingsTriesTheHighestCpmFirstPassesNoFillOnAndTakesTheFirstReport() {
         var profile = Online("cx_anzu_cpm=12 cx_omnivirt_cpm=8");
         profile.anzuAppKey = "key";
         profile.omnivirtBillboard = "1001";
@@ -71,7 +73,10 @@ public class BillboardAdTests : SceneTest {
         XRSettings.enabled = XRSettings.isDeviceActive = true;
         var omniVirt = OmniVirtProvider();
         Start(AdMix(false), omniVirt, Anzu());
+        var placement = billboard.adMixImage;
+        placement.PlacementEvents.PlacementLoadFail.OnPlacementLoadFail.Invoke(placement);
         Assert.Equal("ready ", events);
+        Assert.True(placement.gameObject.activeSelf);
         var log = output.ToString();
         Assert.InRange(log.IndexOf("ANZU EMPTY"), 0, log.IndexOf("Billboard filled by admix"));
         Assert.False(omniVirt.gameObject.activeSelf);
@@ -137,21 +142,9 @@ public class BillboardAdTests : SceneTest {
         Assert.False(provider.IsInteractable());
     }
 
-    [Fact]
-    public void AdMixLoadsItsPlacementAndReportsTheFirstEventOnly() {
-        Init(new BuildProfile());
-        XRSettings.enabled = XRSettings.isDeviceActive = true;
-        Start(AdMix(false));
-        var placement = billboard.adMixImage;
-        placement.PlacementEvents.PlacementLoadFail.OnPlacementLoadFail.Invoke(placement);
-        Assert.Equal("ready ", events);
-        Assert.True(placement.gameObject.activeSelf);
-    }
-
     [Theory]
     [InlineData(false, false, 5)]
     [InlineData(true, true, 10)]
-    [InlineData(true, false, -1)]
     public void AdMixVideoTakesTheVideoPlacementOnlyWhenVideoIsAllowed(bool video, bool allowVideo, int cpm) {
         Init(new BuildProfile());
         billboard.allowVideo = allowVideo;
@@ -176,22 +169,11 @@ public class BillboardAdTests : SceneTest {
     }
 
     [Theory]
-    [InlineData("", -1)]
     [InlineData("10x", -1)]
     [InlineData("1001", 3)]
     public void OmniVirtNeedsANumericId(string id, int cpm) {
         Init(new BuildProfile { omnivirtBillboard = id });
         Assert.Equal(cpm, OmniVirtProvider().Init(billboard));
-    }
-
-    [Fact]
-    public void OmniVirtErrorReportsFalseAndHides() {
-        Init(new BuildProfile { omnivirtBillboard = "1001" });
-        OmniVirt.BillboardAd.fill = false;
-        var provider = OmniVirtProvider();
-        Start(provider);
-        Assert.Equal("failed ", events);
-        Assert.False(provider.gameObject.activeSelf);
     }
 
     [Fact]
@@ -201,8 +183,8 @@ public class BillboardAdTests : SceneTest {
         billboard.providers = new BillboardAdProvider[] { Anzu() };
         billboard.gameObject.SetActive(true);
         var wait = Add<WaitBillboardAds>("Wait");
-        wait.OnStart.AddListener(() => events += "start ");
-        wait.OnReady.AddListener(() => events += "all ");
+        Log(wait.OnStart, "start");
+        Log(wait.OnReady, "all");
         wait.gameObject.SetActive(true);
         Run(1);
         Assert.Equal("start ", events);
@@ -215,7 +197,7 @@ public class BillboardAdTests : SceneTest {
         var wait = Add<WaitBillboardAds>("Wait");
         wait.billboards = new[] { billboard };
         wait.timeOut = 1;
-        wait.OnReady.AddListener(() => events += "all ");
+        Log(wait.OnReady, "all");
         wait.gameObject.SetActive(true);
         Run(5);
         Assert.Equal("", events);

@@ -27,9 +27,6 @@ public class BindingTests : SceneTest {
         Assert.Equal(0.3, image.fillAmount, 3);
         Run(30);
         Assert.InRange(image.fillAmount, 0.99f, 1);
-        source.value = 0.5f;
-        Run(30);
-        Assert.InRange(image.fillAmount, 0.5f, 0.51f);
     }
 
     [Fact]

@@ -140,7 +140,7 @@ public class CheckTests : SceneTest {
     }
 
     [Fact]
-    public void PlayerPrefsCheckFollowsTheStoredValue() {
+    public void PlayerPrefsCheckFollowsTheStoredValueThroughEachComparison() {
         PlayerPrefs.SetInt("coins", 5);
         var check = Check<PlayerPrefsCheck>();
         check.key = "coins";
@@ -148,29 +148,23 @@ public class CheckTests : SceneTest {
         Assert.Equal("T", Activate(check));
         PlayerPrefs.SetInt("coins", 6);
         Assert.Equal("TF", Activate(check));
-    }
-
-    [Theory]
-    [InlineData(Prefs.ValueType.IntValue, Prefs.NumericCompareType.GreaterThen, false, "6", true)]
-    [InlineData(Prefs.ValueType.IntValue, Prefs.NumericCompareType.SmallerThen, false, "6", false)]
-    [InlineData(Prefs.ValueType.FloatValue, Prefs.NumericCompareType.Equals, false, "5", true)]
-    [InlineData(Prefs.ValueType.FloatValue, Prefs.NumericCompareType.SmallerThen, false, "4.5", true)]
-    [InlineData(Prefs.ValueType.StringValue, Prefs.NumericCompareType.Equals, false, "5", true)]
-    [InlineData(Prefs.ValueType.StringValue, Prefs.NumericCompareType.Equals, true, "150", true)]
-    [InlineData(Prefs.ValueType.StringValue, Prefs.NumericCompareType.Equals, true, "6", false)]
-    public void PlayerPrefsCheckComparesIntsFloatsAndStringsWithFive(Prefs.ValueType type, Prefs.NumericCompareType compare, bool contains, string stored, bool expected) {
-        if (type == Prefs.ValueType.IntValue) PlayerPrefs.SetInt("key", int.Parse(stored));
-        if (type == Prefs.ValueType.FloatValue) PlayerPrefs.SetFloat("key", float.Parse(stored));
-        if (type == Prefs.ValueType.StringValue) PlayerPrefs.SetString("key", stored);
-        var check = Check<PlayerPrefsCheck>();
-        check.key = "key";
-        check.valueType = type;
-        check.numericType = compare;
-        check.stringType = contains ? Prefs.StringCompareType.Contains : Prefs.StringCompareType.Equals;
-        check.compareInt = 5;
+        check.numericType = Prefs.NumericCompareType.GreaterThen;
+        Assert.Equal("TFT", Activate(check));
+        check.numericType = Prefs.NumericCompareType.SmallerThen;
+        Assert.Equal("TFTF", Activate(check));
+        check.valueType = Prefs.ValueType.FloatValue;
         check.compareFloat = 5;
+        PlayerPrefs.SetFloat("coins", 4.5f);
+        Assert.Equal("TFTFT", Activate(check));
+        check.numericType = Prefs.NumericCompareType.Equals;
+        Assert.Equal("TFTFTF", Activate(check));
+        check.valueType = Prefs.ValueType.StringValue;
         check.compareString = "5";
-        Assert.Equal(expected ? "T" : "F", Activate(check));
+        PlayerPrefs.SetString("coins", "150");
+        check.stringType = Prefs.StringCompareType.Contains;
+        Assert.Equal("TFTFTFT", Activate(check));
+        check.stringType = Prefs.StringCompareType.Equals;
+        Assert.Equal("TFTFTFTF", Activate(check));
     }
 
     [Fact]

@@ -6,6 +6,7 @@ using System.Threading;
 using Admix.AdmixCore;
 using LordaRel;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.XR;
 using Xunit;
 
@@ -19,6 +20,7 @@ public abstract class SceneTest : IDisposable {
     private readonly TextWriter console = Console.Out;
     protected readonly StringWriter output = new StringWriter();
     protected readonly string folder = Directory.CreateTempSubdirectory().FullName;
+    protected string events = "";
 
     protected SceneTest() {
         Console.SetOut(output);
@@ -34,6 +36,10 @@ public abstract class SceneTest : IDisposable {
 
     protected T Add<T>(string name, GameObject parent = null) where T : Component, new() {
         return Make(name, parent).AddComponent<T>();
+    }
+
+    protected void Log(UnityEvent e, string name) {
+        e.AddListener(() => events += name + " ");
     }
 
     protected static void Run(int frames, float deltaTime = 0.1f) {
