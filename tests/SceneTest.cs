@@ -48,7 +48,7 @@ public abstract class SceneTest : IDisposable {
 
     // Runs frames until done, giving downloads on other threads time to answer.
     protected static void RunUntil(Func<bool> done) {
-        for (int i = 0; i < 500 && !done(); i++) {
+        for (int i = 0; i < 3000 && !done(); i++) {
             PlayerLoop.Frame(0.1f);
             Thread.Sleep(2);
         }
