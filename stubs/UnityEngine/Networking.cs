@@ -7,7 +7,6 @@ using System.IO;
 using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
-using UnityEngine.Networking;
 
 namespace UnityEngine {
     internal sealed class Download {
