@@ -119,6 +119,7 @@ public class AdMixBillboard : BillboardAdProvider {
 
         }else {
             completedEvent.Invoke(false);
+            completedEvent = null;
         }
     }
 }

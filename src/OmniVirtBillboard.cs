@@ -1,8 +1,9 @@
 /*
  * Adapts an OmniVirt billboard ad to the billboard provider interface. Init builds the ad from a
  * numeric id in the build profile, subscribes to its status changes and places a copy of the
- * render plane under this object. LoadAd stores the callback and loads the ad into that plane. The
- * first Fetched or Error status reports true or false, unsubscribes and drops the callback.
+ * render plane under this object. LoadAd stores the callback, subscribes again and loads the ad into
+ * that plane. The first Fetched or Error status reports true or false, unsubscribes and drops the
+ * callback.
  */
 using System;
 using LORDAVIO.Ads.Behaviours;
@@ -73,6 +74,9 @@ public class OmniVirtBillboard : BillboardAdProvider {
             // Stored before calling LoadAd, so a status change raised during that call still finds
             // the callback.
             completedEvent = completed;
+            // The first Fetched or Error status unsubscribed; removed first so it is never doubled.
+            omniVirtBillboard.AdStatusChanged -= OnStateChange;
+            omniVirtBillboard.AdStatusChanged += OnStateChange;
             omniVirtBillboard.LoadAd(renderPlane);
         }
     }

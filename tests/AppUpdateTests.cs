@@ -64,10 +64,10 @@ public class AppUpdateTests : SceneTest {
     }
 
     [Fact]
-    public void AFileThatIsNotSettingsCompletesWithNoStatus() {
+    public void AFileThatIsNotSettingsFailsTheCheck() {
         var profile = Versions("version=\"1.2.0\"");
         profile.onlineSettingsURL = Url("other.xml", "<other/>");
         Checker(profile);
-        Assert.Equal("check completed ", events);
+        Assert.Equal("check failed ", events);
     }
 }

@@ -33,9 +33,9 @@ public class AssetBundleTests : SceneTest {
 
     [Theory]
     [InlineData("http://127.0.0.1:{0}/level1", "bundle level1")]
-    [InlineData("http://127.0.0.1:{0}/missing", "Error loading bundle, probably another bundle with same files is already loaded.")]
+    [InlineData("http://127.0.0.1:{0}/missing", "HTTP/1.1 404")]
     [InlineData("http://127.0.0.1:9/level1", "Connection refused")]
-    public void ARemoteBundleByFullURLLoadsAndAnHTTPErrorIsABundleErrorButNoAnswerANetworkError(string url, string expected) {
+    public void ARemoteBundleByFullURLLoadsAndAnHTTPErrorOrNoAnswerReportsTheError(string url, string expected) {
         var free = new TcpListener(IPAddress.Loopback, 0);
         free.Start();
         var port = ((IPEndPoint)free.LocalEndpoint).Port;

@@ -60,6 +60,8 @@ public class BillboardAdTests : SceneTest {
         Assert.Same(provider.transform, plane.parent);
         Assert.Equal(new Vector3(5, 5, 5), plane.localScale);
         Assert.Equal(new Vector3(0, 180, 0), plane.localEulerAngles);
+        provider.LoadAd(ok => events += ok);
+        Assert.EndsWith(fill.ToString(), events);
     }
 
     [Fact]

@@ -102,6 +102,7 @@ namespace UnityEngine.Networking {
 
         public DownloadHandlerAssetBundle downloadHandler { get; private set; }
         public bool isNetworkError { get { return isDone && download.networkError; } }
+        public bool isHttpError { get { return isDone && !download.networkError && download.error != null; } }
         public string error { get { return isDone ? download.error : null; } }
         public float downloadProgress { get { return isDone ? 1 : 0; } }
         internal bool isDone { get { return download != null && download.isDone; } }

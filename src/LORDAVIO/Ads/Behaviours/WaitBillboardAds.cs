@@ -27,6 +27,15 @@ namespace LORDAVIO.Ads.Behaviours
             }
         }
 
+        private void OnDestroy()
+        {
+            foreach (var b in billboards)
+            {
+                b.OnAdFailed.RemoveListener(OnCompleted);
+                b.OnAdReady.RemoveListener(OnCompleted);
+            }
+        }
+
         IEnumerator Start()
         {
             float tm = 0;

@@ -71,8 +71,7 @@ namespace LORDAVIO.AppUpdates.API
                     if (string.IsNullOrEmpty(www.error))
                     {
                         //load online settings
-                        ParseVersionInfo(www.text);
-                        wwwCompleted = true; 
+                        wwwCompleted = ParseVersionInfo(www.text);
                         www.Dispose();
                     }
                     else
@@ -133,7 +132,7 @@ namespace LORDAVIO.AppUpdates.API
             return false;
         }
 
-        private static void ParseVersionInfo(string config)
+        private static bool ParseVersionInfo(string config)
         {
             XDocument xdoc = null;
             if (!string.IsNullOrEmpty(config))
@@ -234,6 +233,7 @@ namespace LORDAVIO.AppUpdates.API
                 }
 
             }
+            return xdoc != null;
         }
     }
 }

@@ -143,13 +143,15 @@ namespace LORDAVIO.AssetBundles.API {
 
         /// <summary>
         /// Takes the run of spaces and digits just after "CRC:", up to the first other character;
-        /// for "CRC: 2718\n" it returns " 2718".
+        /// for "CRC: 2718\n" it returns " 2718", and without "CRC:" it returns an empty string.
         /// </summary>
         private static string ParseCRC(string manifest){
              var result = string.Empty;
             var crcIndex =  manifest.IndexOf("CRC:");
-            if(crcIndex >= -1){
+            if(crcIndex > -1){
                 crcIndex = crcIndex + 4;
+            }else{
+                return result;
             }
             var lastIndex = crcIndex;
             for (lastIndex = crcIndex; lastIndex < manifest.Length; lastIndex++) {
@@ -162,13 +164,15 @@ namespace LORDAVIO.AssetBundles.API {
 
         /// <summary>
         /// Same scan as ParseCRC, after the 18-character "serializedVersion:" key, so
-        /// "serializedVersion: 2\n" yields " 2".
+        /// "serializedVersion: 2\n" yields " 2", and no key yields an empty string.
         /// </summary>
         private static string ParseVersion(string manifest){
             var result = string.Empty;
             var startIndex =  manifest.IndexOf("serializedVersion:");
-            if(startIndex >= -1){
+            if(startIndex > -1){
                 startIndex = startIndex + 18;
+            }else{
+                return result;
             }
             var lastIndex = startIndex;
             for (lastIndex = startIndex; lastIndex < manifest.Length; lastIndex++) {
@@ -181,14 +185,16 @@ namespace LORDAVIO.AssetBundles.API {
 
         /// <summary>
         /// Returns everything after the first " Hash:" up to the next newline or the end of the
-        /// text, leading space included.
+        /// text, leading space included, or an empty string without " Hash:".
         /// </summary>
         private static string ParseHash(string manifest){
             var result = string.Empty;
 
             var startIndex =  manifest.IndexOf(" Hash:");
-            if(startIndex >= -1){
+            if(startIndex > -1){
                 startIndex = startIndex + 6;
+            }else{
+                return result;
             }
             var lastIndex = startIndex;
             for (lastIndex = startIndex; lastIndex < manifest.Length; lastIndex++) {
@@ -209,8 +215,8 @@ namespace LORDAVIO.AssetBundles.API {
         static IEnumerator DownloadBundleCoroutine(UnityWebRequest wr, Action<AssetBundle> ready, Action<string> error) {
             yield return wr.Send();
 
-            // HTTP error responses are not network errors, so they go on to the bundle check.
-            if (wr.isNetworkError) {
+            // HTTP error responses are not network errors, so both are checked.
+            if (wr.isNetworkError || wr.isHttpError) {
                 error(wr.error);
                 yield break;
             }
