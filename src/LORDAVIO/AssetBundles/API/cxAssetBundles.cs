@@ -109,9 +109,9 @@ namespace LORDAVIO.AssetBundles.API {
             ));
         }
        
-        static IEnumerator DownloadManifestCoroutine(string manifelURL, Action<RemoteBundleInfo> ready, Action<string> error = null) {
+        static IEnumerator DownloadManifestCoroutine(string manifestURL, Action<RemoteBundleInfo> ready, Action<string> error = null) {
 
-            using (WWW manifestLoader = new WWW(manifelURL)) {
+            using (WWW manifestLoader = new WWW(manifestURL)) {
                      yield return manifestLoader;
 
                     if (!string.IsNullOrEmpty(manifestLoader.error)) {
@@ -131,7 +131,7 @@ namespace LORDAVIO.AssetBundles.API {
                     }else{
                         ready(new RemoteBundleInfo() {
                            crc = uint.Parse(crc), 
-                           url= manifelURL.Replace(".manifest", string.Empty),
+                           url= manifestURL.Replace(".manifest", string.Empty),
                         });
                     }
 
