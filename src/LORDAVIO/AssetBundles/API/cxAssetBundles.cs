@@ -115,7 +115,7 @@ namespace LORDAVIO.AssetBundles.API {
                      yield return manifestLoader;
 
                     if (!string.IsNullOrEmpty(manifestLoader.error)) {
-                        error(manifestLoader.error.ToString());
+                        error(manifestLoader.error);
                         yield break;
                     }
 
